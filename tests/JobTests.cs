@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace DBProjectUtil.Tests
+{
+    /// <summary>
+    /// The jobs as a user runs them: the command-line batch through Program.Main, and the window.
+    /// </summary>
+    [Collection("svn")]
+    public class JobTests
+    {
+        private readonly SvnRepository _repository;
+
+        public JobTests(SvnRepository repository)
+        {
+            _repository = repository;
+        }
+
+        private static void Main(params string[] args)
+        {
+            typeof(DBTool).Assembly.GetType("DBProjectUtil.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
+        }
+
+        [Fact]
+        public void CommandLine_WritesDeployFilesForEveryProject()
+        {
+            string sales = _repository.Checkout();
+            string hr = _repository.Checkout();
+            string output = Directory.CreateDirectory(Path.Combine(_repository.Root, Guid.NewGuid().ToString("N"))).FullName;
+            string projects = Path.Combine(output, "projects.txt");
+            string fields = string.Format(@"|\Baseline||\Security\000_SYS_Grant.sql|\compile.sql|||N|||{0:yyyy-MM-dd}", DateTime.Today);
+            File.WriteAllLines(projects, new[] { "-- name|directory|...", "Sales|" + sales + fields, "HR|" + hr + fields });
+
+            Main("/i", "N", "/t", "Y", "/d", projects, "/o", output, "/u", SvnRepository.User, "/p", SvnRepository.Password);
+
+            foreach (string project in new[] { "Sales", "HR" })
+            {
+                Assert.Equal("-- Security/000_SYS_Grant.sql\nGRANT SELECT ON t1 TO app;\nGRANT SELECT ON t2 TO app;\n", File.ReadAllText(Path.Combine(output, project + "_Pre-Deploy.sql")));
+                Assert.Equal("-- tables/skip.sql\nCREATE TABLE skip (id INT);\n-- tables/t1.sql\nCREATE TABLE t1 (id INT, name VARCHAR(10));\n", File.ReadAllText(Path.Combine(output, project + "_Deploy.sql")));
+                Assert.EndsWith("-- compile.sql\nEXEC compile_all;\n", File.ReadAllText(Path.Combine(output, project + "_Post-Deploy.sql")));
+            }
+
+            Main("/i", "N", "/t", "N", "/d", projects, "/u", SvnRepository.User, "/p", SvnRepository.Password);
+
+            Assert.Equal(new[] { "@@Security/000_SYS_Grant.sql", "@@tables/skip.sql", "@@tables/t1.sql", "@@Security/000_SYS_Grant.sql", "@@compile.sql" }, File.ReadAllLines(Path.Combine(hr, "deploy.sql")));
+        }
+
+        [Fact]
+        public void Window_LogsInWithDefaultsAndGeneratesBothOutputTypes()
+        {
+            string project = _repository.Checkout();
+            string work = Directory.CreateDirectory(Path.Combine(project, "work")).FullName;
+            string toolTip = null;
+
+            SvnRepository.RunWindow(work, tool =>
+            {
+                Assert.Equal(SvnRepository.User, SvnRepository.Field<TextBox>(tool, "textBoxUsername").Text);
+                Assert.Equal(project, SvnRepository.Field<TextBox>(tool, "textBoxDirectory_Project").Text);
+                Assert.Equal(DateTime.Today, SvnRepository.Field<DateTimePicker>(tool, "dateTimePicker1").Value.Date);
+                SvnRepository.Field<Button>(tool, "buttonGenerate").PerformClick();
+
+                SvnRepository.Field<CheckBox>(tool, "checkBoxSQLServer").Checked = true;
+                SvnRepository.Field<Button>(tool, "buttonGenerate").PerformClick();
+                toolTip = SvnRepository.Field<ToolStripStatusLabel>(tool, "toolStripStatusLabel1").ToolTipText;
+            });
+
+            Assert.Equal(new[] { "@@Security/000_SYS_Grant.sql", "@@tables/skip.sql", "@@tables/t1.sql", "@@Security/000_SYS_Grant.sql", "@@compile.sql" }, File.ReadAllLines(Path.Combine(project, "deploy.sql")));
+            Assert.Equal("-- tables/skip.sql\nCREATE TABLE skip (id INT);\nGO\n-- tables/t1.sql\nCREATE TABLE t1 (id INT, name VARCHAR(10));\nGO\n", File.ReadAllText(Path.Combine(project, Path.GetFileName(project) + "_Deploy.sql")));
+            Assert.Equal("Finished generating...Finished generating 3 deploy files", toolTip);
+        }
+    }
+}

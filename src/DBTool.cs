@@ -479,6 +479,19 @@ namespace DBProjectUtil
         }
 
 
+        private void buttonSelectDirectory_Baseline_Click(object sender, EventArgs e)
+        {
+            updateBaselineDirectory();
+
+            // Opens at the project folder while the baseline folder does not exist.
+            folderBrowserDialog1.SelectedPath = Directory.Exists(BaselineDirectory) ? BaselineDirectory : ProjectDirectory;
+            folderBrowserDialog1.ShowDialog();
+            textBoxDirectory_Baseline.Text = folderBrowserDialog1.SelectedPath;
+
+            updateBaselineDirectory();
+        }
+
+
         private void buttonViewExcludeFile_Click(object sender, EventArgs e)
         {
             updateProjectDirectory();
@@ -904,6 +917,7 @@ namespace DBProjectUtil
             this.buttonSelectDirectory_Baseline.TabIndex = 27;
             this.buttonSelectDirectory_Baseline.Text = "...";
             this.buttonSelectDirectory_Baseline.UseVisualStyleBackColor = true;
+            this.buttonSelectDirectory_Baseline.Click += new System.EventHandler(this.buttonSelectDirectory_Baseline_Click);
             // 
             // textBoxDirectory_Baseline
             // 

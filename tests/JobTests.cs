@@ -72,5 +72,36 @@ namespace DBProjectUtil.Tests
             Assert.Equal("-- tables/skip.sql\nCREATE TABLE skip (id INT);\nGO\n-- tables/t1.sql\nCREATE TABLE t1 (id INT, name VARCHAR(10));\nGO\n", File.ReadAllText(Path.Combine(project, Path.GetFileName(project) + "_Deploy.sql")));
             Assert.Equal("Finished generating...Finished generating 3 deploy files", toolTip);
         }
+
+        [Fact]
+        public void BaselineButton_ChoosesTheFolderThatIncludeBaselineLists()
+        {
+            string project = _repository.Checkout();
+            string work = Directory.CreateDirectory(Path.Combine(project, "work")).FullName;
+            string baseline = Path.Combine(project, "Scripts");
+            SvnRepository.Write(baseline, "a.sql", "A");
+            SvnRepository.Write(baseline, "sub/b.sql", "B");
+            SvnRepository.Write(baseline, "OldArchive/c.sql", "C");
+            string openedAt = null;
+
+            SvnRepository.RunWindow(work, tool =>
+            {
+                SvnRepository.Field<Button>(tool, "buttonSelectDirectory_Baseline").PerformClick();
+                Assert.Equal(baseline, SvnRepository.Field<TextBox>(tool, "textBoxDirectory_Baseline").Text);
+
+                SvnRepository.Field<CheckBox>(tool, "checkBoxIncludeBaseline").Checked = true;
+                Assert.Equal(new[] { "Scripts/a.sql", "Scripts/sub/b.sql" }, SvnRepository.Field<ListBox>(tool, "listBoxPreDeployFiles").Items.Cast<string>());
+            }, (tool, dialog) =>
+            {
+                // The user picks the Scripts folder in the folder dialog and clicks OK.
+                FolderBrowserDialog browser = SvnRepository.Field<FolderBrowserDialog>(tool, "folderBrowserDialog1");
+                openedAt = browser.SelectedPath;
+                browser.SelectedPath = baseline;
+                dialog.Controls.OfType<Button>().First(button => button.Text == "OK").PerformClick();
+            });
+
+            // The default Baseline folder does not exist, so the dialog opened at the project.
+            Assert.Equal(project, openedAt);
+        }
     }
 }

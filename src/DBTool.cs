@@ -241,7 +241,7 @@ namespace DBProjectUtil
 
 
         /// <summary>
-        /// Returns the path chosen relative to the dialog's initial directory, or the unchanged
+        /// Returns the path chosen relative to the project directory, or the unchanged
         /// current name when the dialog is cancelled.
         /// </summary>
         private string selectFile(string currentFileName)
@@ -267,11 +267,10 @@ namespace DBProjectUtil
             DialogResult result = openFileDialog1.ShowDialog(this);
             if (result == DialogResult.OK || result == DialogResult.Yes)
             {
-                // The returned name keeps its leading separator: with InitialDirectory C:\Proj and
-                // file C:\Proj\Security\a.sql the result is \Security\a.sql. When an existing file
-                // was preselected, InitialDirectory is that file's folder, so the result is
-                // relative to that folder rather than to the project root.
-                returnFileName = openFileDialog1.FileName.Substring(openFileDialog1.InitialDirectory.Length);
+                // The returned name keeps its leading separator: with ProjectDirectory C:\Proj and
+                // file C:\Proj\Security\a.sql the result is \Security\a.sql, also when the dialog
+                // opened at a preselected file's own folder.
+                returnFileName = openFileDialog1.FileName.Substring(ProjectDirectory.Length);
             }
             else
             {

@@ -74,6 +74,26 @@ namespace DBProjectUtil.Tests
         }
 
         [Fact]
+        public void GrantsButton_KeepsThePreselectedFileRelativeToTheProject()
+        {
+            string project = _repository.Checkout();
+            string work = Directory.CreateDirectory(Path.Combine(project, "work")).FullName;
+            string grants = null;
+
+            SvnRepository.RunWindow(work, tool =>
+            {
+                SvnRepository.Field<Button>(tool, "buttonSelectFile_Grants").PerformClick();
+                grants = SvnRepository.Field<TextBox>(tool, "textBoxGrantsFile").Text;
+            }, (tool, dialog) =>
+            {
+                // The dialog opens in Security with the grants file chosen: the user clicks Open.
+                dialog.Controls.OfType<Button>().First(button => button.Text.Replace("&", "") == "Open").PerformClick();
+            });
+
+            Assert.Equal("/Security/000_SYS_Grant.sql", grants);
+        }
+
+        [Fact]
         public void BaselineButton_ChoosesTheFolderThatIncludeBaselineLists()
         {
             string project = _repository.Checkout();

@@ -244,9 +244,10 @@ namespace SVN_Common
             }
 
             string relative = relativePath(projectDirectory, file);
-            if (!File.Exists(Path.Combine(projectDirectory, relative)))
+            string fullPath = Path.Combine(projectDirectory, relative);
+            if (!File.Exists(fullPath))
             {
-                addError(ref errorMsg, string.Format("File not found: {0}", Path.Combine(projectDirectory, relative)));
+                addError(ref errorMsg, string.Format("File not found: {0}", fullPath));
                 return null;
             }
             return relative;

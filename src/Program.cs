@@ -92,9 +92,8 @@ namespace DBProjectUtil
                                 {
                                     // Options that take a value read it with ++arg, which also
                                     // keeps the loop from treating that value as an option. An
-                                    // option given last with no value makes the indexer throw
-                                    // IndexOutOfRangeException.
-                                    interactive = args[++arg];
+                                    // option given last with no value reads an empty value.
+                                    interactive = args.ElementAtOrDefault(++arg) ?? string.Empty;
                                     // If interactive is not specified or anything other than N, run GUI
                                     if (interactive.Trim().ToUpper() != "N")
                                     {
@@ -111,7 +110,7 @@ namespace DBProjectUtil
                                 {
                                     // Only N turns contents off. Any other value keeps the default
                                     // of true.
-                                    if (args[++arg].ToUpper() == "N")
+                                    if ((args.ElementAtOrDefault(++arg) ?? string.Empty).ToUpper() == "N")
                                     {
                                         outputContents = false;
                                     }
@@ -120,13 +119,13 @@ namespace DBProjectUtil
                             case "/d":
                             case "/D":
                                 {
-                                    projectsFilePath = args[++arg];
+                                    projectsFilePath = args.ElementAtOrDefault(++arg) ?? string.Empty;
                                     break;
                                 }
                             case "/o":
                             case "/O":
                                 {
-                                    outputDirPath = args[++arg];
+                                    outputDirPath = args.ElementAtOrDefault(++arg) ?? string.Empty;
                                     // If output directory does not exist, set to current path
                                     if (!Directory.Exists(outputDirPath))
                                     {
@@ -138,13 +137,13 @@ namespace DBProjectUtil
                             case "/u":
                             case "/U":
                                 {
-                                    userName = args[++arg];
+                                    userName = args.ElementAtOrDefault(++arg) ?? string.Empty;
                                     break;
                                 }
                             case "/p":
                             case "/P":
                                 {
-                                    password = args[++arg];
+                                    password = args.ElementAtOrDefault(++arg) ?? string.Empty;
                                     break;
                                 }
                             // Unknown options and values that no option consumed are ignored.
@@ -322,8 +321,10 @@ namespace DBProjectUtil
                 dialogOpenFile.Multiselect = false;
                 dialogOpenFile.FileName = "projects.txt";
 
-                dialogOpenFile.ShowDialog();
-                projectsFilePath = dialogOpenFile.FileName;
+                if (dialogOpenFile.ShowDialog() == DialogResult.OK)
+                {
+                    projectsFilePath = dialogOpenFile.FileName;
+                }
             }
             // If no file, return empty dictionary
             if (!File.Exists(projectsFilePath))
@@ -335,9 +336,9 @@ namespace DBProjectUtil
 
             foreach (string line in File.ReadLines(projectsFilePath))
             {
-                // Lines beginning with "--" are comments. The check runs before trimming, so an
-                // indented "--" line is parsed as a project.
-                if (line.StartsWith("--", StringComparison.CurrentCulture))
+                // Lines beginning with "--" are comments, and blank lines are skipped. The check
+                // runs before trimming, so an indented "--" line is parsed as a project.
+                if (line.StartsWith("--", StringComparison.CurrentCulture) || string.IsNullOrWhiteSpace(line))
                 {
                     continue;
                 }
@@ -515,7 +516,8 @@ namespace DBProjectUtil
 
         /// <summary>
         /// Projects run one after another. CreateDeployFiles catches its own exceptions, so one
-        /// failing project does not stop the rest, and its messages are not shown.
+        /// failing project does not stop the rest; its messages are shown and logged, and the
+        /// failed projects are listed at the end.
         /// </summary>
         private void UpdateProjects()
         {
@@ -531,9 +533,20 @@ namespace DBProjectUtil
                                         project.OutputContents ? project.OutputDirectory : project.ProjectDirectory,
                                         Environment.NewLine,
                                         project.OutputContents ? "Contents of Script File(s)" : "Relative Paths to Script File(s)"));
-                project.CreateDeployFiles(out msgs);
+                if (!project.CreateDeployFiles(out msgs))
+                {
+                    failedProjects.Add(project.ProjectName);
+                    msgs = string.Format("Creating deploy file(s) for {0} failed: {1}", project.ProjectName, msgs);
+                    Console.WriteLine(msgs);
+                    _logger.LogMessage(msgs, TraceLevel.Error);
+                }
                 deployFiles.AddRange(project.DeployFileList);
 
+            }
+
+            if (failedProjects.Count > 0)
+            {
+                Console.WriteLine(string.Format("Failed project(s): {0}", string.Join(", ", failedProjects)));
             }
         }
 

@@ -152,8 +152,8 @@ namespace DBProjectUtil
             string localMsgs = string.Empty;
 
             // GrantsFile and CompileFile are set only when the line has fields 4 and 5. Otherwise
-            // Trim throws, and CreateDeployFiles reports the failure.
-            string file = updater.generateScriptsForProject(ProjectDirectory, CommitStartDate, ref localMsgs, GrantsFile.Trim(), CompileFile.Trim());
+            // they are null, and the deploy goes on without them.
+            string file = updater.generateScriptsForProject(ProjectDirectory, CommitStartDate, ref localMsgs, (GrantsFile ?? string.Empty).Trim(), (CompileFile ?? string.Empty).Trim());
             if (localMsgs.Length > 0)
             {
                 msgs += localMsgs;
@@ -174,7 +174,7 @@ namespace DBProjectUtil
             msgs = string.Empty;
             string localMsgs = string.Empty;
 
-            List<string> deployFiles = updater.generateDeployFilesForProject(ProjectDirectory, ProjectName, OutputDirectory, CommitStartDate, ref localMsgs, GrantsFile.Trim(), CompileFile.Trim());
+            List<string> deployFiles = updater.generateDeployFilesForProject(ProjectDirectory, ProjectName, OutputDirectory, CommitStartDate, ref localMsgs, (GrantsFile ?? string.Empty).Trim(), (CompileFile ?? string.Empty).Trim());
             if (localMsgs.Length > 0)
             {
                 msgs += localMsgs;

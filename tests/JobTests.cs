@@ -33,9 +33,19 @@ namespace DBProjectUtil.Tests
             string output = Directory.CreateDirectory(Path.Combine(_repository.Root, Guid.NewGuid().ToString("N"))).FullName;
             string projects = Path.Combine(output, "projects.txt");
             string fields = string.Format(@"|\Baseline||\Security\000_SYS_Grant.sql|\compile.sql|||N|||{0:yyyy-MM-dd}", DateTime.Today);
-            File.WriteAllLines(projects, new[] { "-- name|directory|...", "Sales|" + sales + fields, "HR|" + hr + fields });
-
-            Main("/i", "N", "/t", "Y", "/d", projects, "/o", output, "/u", SvnRepository.User, "/p", SvnRepository.Password);
+            // Short has no grants or compile field; Missing's directory does not exist.
+            File.WriteAllLines(projects, new[] { "-- name|directory|...", "Sales|" + sales + fields, "HR|" + hr + fields, "Short|" + sales, "Missing|" + hr + "-missing" + fields });
+            StringWriter console = new StringWriter();
+            TextWriter previous = Console.Out;
+            Console.SetOut(console);
+            try
+            {
+                Main("/i", "N", "/t", "Y", "/d", projects, "/o", output, "/u", SvnRepository.User, "/p", SvnRepository.Password);
+            }
+            finally
+            {
+                Console.SetOut(previous);
+            }
 
             foreach (string project in new[] { "Sales", "HR" })
             {
@@ -43,6 +53,9 @@ namespace DBProjectUtil.Tests
                 Assert.Equal("-- tables/skip.sql\nCREATE TABLE skip (id INT);\n-- tables/t1.sql\nCREATE TABLE t1 (id INT, name VARCHAR(10));\n", File.ReadAllText(Path.Combine(output, project + "_Deploy.sql")));
                 Assert.EndsWith("-- compile.sql\nEXEC compile_all;\n", File.ReadAllText(Path.Combine(output, project + "_Post-Deploy.sql")));
             }
+            Assert.Contains("-- compile.sql\nEXEC compile_all;\n", File.ReadAllText(Path.Combine(output, "Short_Deploy.sql")));
+            Assert.Equal(string.Empty, File.ReadAllText(Path.Combine(output, "Short_Post-Deploy.sql")));
+            Assert.Contains("Failed project(s): Missing" + Environment.NewLine, console.ToString());
 
             Main("/i", "N", "/t", "N", "/d", projects, "/u", SvnRepository.User, "/p", SvnRepository.Password);
 

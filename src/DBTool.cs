@@ -131,6 +131,7 @@ namespace DBProjectUtil
                 updateCredentials();
             }
             login.Close();
+            login.Dispose();
         }
 
         private void init()
@@ -203,10 +204,9 @@ namespace DBProjectUtil
              */
 
             string fullPath = openFileDialog1.FileName;
-            // The check is a case-insensitive substring match, not a prefix match: any path
-            // containing the initial directory text anywhere passes. The initial directory is the
-            // folder the dialog opened in, which may be a subfolder of the project.
-            if (fullPath.ToUpper().IndexOf(openFileDialog1.InitialDirectory.ToUpper()) < 0)
+            // The check is against the project directory, not the folder the dialog opened in,
+            // which may be a subfolder of the project: selectFile cuts the project directory off.
+            if (!isInProjectDirectory(fullPath))
             {
                 MessageBox.Show(string.Format("Please select a file that is within the project directory[{0}].", ProjectDirectory),
                     "Invalid File Path", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -229,7 +229,7 @@ namespace DBProjectUtil
             {
                 // One file outside the start directory cancels the whole selection; the break
                 // keeps the message from showing once per bad file.
-                if (fullPath.ToUpper().IndexOf(openFileDialog_Multiple.InitialDirectory.ToUpper()) < 0)
+                if (!isInProjectDirectory(fullPath))
                 {
                     MessageBox.Show(string.Format("Please select files that are within the project directory[{0}].", ProjectDirectory),
                         "Invalid File Path", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -336,6 +336,16 @@ namespace DBProjectUtil
             return returnFiles;
         }
 
+
+        /// <summary>
+        /// True when the path lies under the project directory, ignoring case and which separator
+        /// is used.
+        /// </summary>
+        private bool isInProjectDirectory(string fullPath)
+        {
+            string directory = ProjectDirectory.Trim().Replace('/', '\\').TrimEnd('\\') + "\\";
+            return fullPath.Replace('/', '\\').StartsWith(directory, StringComparison.CurrentCultureIgnoreCase);
+        }
 
         private void addRelativeFilesToListbox(ListBox lb, List<string> fullFilePaths)
         {
@@ -659,9 +669,9 @@ namespace DBProjectUtil
                 // scripts run as pre-deploy local files.
                 checkBoxIncludeLocalFiles.Enabled = false;
 
-                // An invalid baseline folder only shows a message; the include-local box stays
-                // checked and locked.
-                if (BaselineDirectory.Length == 0 || !Directory.Exists(BaselineDirectory))
+                // An invalid baseline folder, or one outside the project folder, only shows a
+                // message; the include-local box stays checked and locked.
+                if (BaselineDirectory.Length == 0 || !Directory.Exists(BaselineDirectory) || !isInProjectDirectory(BaselineDirectory))
                 {
                     MessageBox.Show(string.Format("Please select a valid location for the Baseline directory that is within the root project directory[{0}].", ProjectDirectory),
                         "Invalid Directory Path", MessageBoxButtons.OK, MessageBoxIcon.Error);

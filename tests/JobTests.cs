@@ -123,13 +123,25 @@ namespace DBProjectUtil.Tests
                 Assert.Equal(baseline, SvnRepository.Field<TextBox>(tool, "textBoxDirectory_Baseline").Text);
 
                 SvnRepository.Field<CheckBox>(tool, "checkBoxIncludeBaseline").Checked = true;
-                Assert.Equal(new[] { "Scripts/a.sql", "Scripts/sub/b.sql" }, SvnRepository.Field<ListBox>(tool, "listBoxPreDeployFiles").Items.Cast<string>());
+                ListBox preDeployFiles = SvnRepository.Field<ListBox>(tool, "listBoxPreDeployFiles");
+                Assert.Equal(new[] { "Scripts/a.sql", "Scripts/sub/b.sql" }, preDeployFiles.Items.Cast<string>());
+
+                // Another project folder, which Scripts is not in: only the message box shows.
+                SvnRepository.Field<CheckBox>(tool, "checkBoxIncludeBaseline").Checked = false;
+                preDeployFiles.Items.Clear();
+                SvnRepository.Field<TextBox>(tool, "textBoxDirectory_Project").Text = work;
+                SvnRepository.Field<CheckBox>(tool, "checkBoxIncludeBaseline").Checked = true;
+                Assert.Empty(preDeployFiles.Items);
             }, (tool, dialog) =>
             {
-                // The user picks the Scripts folder in the folder dialog and clicks OK.
+                // The user picks the Scripts folder in the folder dialog and clicks OK, then OK in
+                // the message box.
                 FolderBrowserDialog browser = SvnRepository.Field<FolderBrowserDialog>(tool, "folderBrowserDialog1");
-                openedAt = browser.SelectedPath;
-                browser.SelectedPath = baseline;
+                if (openedAt == null)
+                {
+                    openedAt = browser.SelectedPath;
+                    browser.SelectedPath = baseline;
+                }
                 dialog.Controls.OfType<Button>().First(button => button.Text == "OK").PerformClick();
             });
 

@@ -343,7 +343,7 @@ namespace DBProjectUtil
         /// </summary>
         private bool isInProjectDirectory(string fullPath)
         {
-            string directory = ProjectDirectory.Trim().Replace('/', '\\').TrimEnd('\\') + "\\";
+            string directory = ProjectDirectory.Replace('/', '\\').TrimEnd('\\') + "\\";
             return fullPath.Replace('/', '\\').StartsWith(directory, StringComparison.CurrentCultureIgnoreCase);
         }
 

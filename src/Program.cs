@@ -49,8 +49,6 @@ namespace DBProjectUtil
         [STAThread]
         private static void Main(string[] args)
         {
-            string msgs = string.Empty;
-            string outputDir = Directory.GetCurrentDirectory();
             Console.Title = "DB Utility";
 
             // With no arguments at all the window opens. Any argument, even an unknown one, takes

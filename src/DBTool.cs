@@ -91,9 +91,6 @@ namespace DBProjectUtil
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            // This local switch hides the field of the same name; the logger is built from the
-            // level read at load time.
-            TraceSwitch _ts = new TraceSwitch("logLevelSwitch", "Application log level");
             _logger = new Logger("DBTool", _ts.Level, "");
 
 

@@ -17,7 +17,7 @@ namespace DBProjectUtil
     {
         /// <summary>
         /// The level for "logLevelSwitch" comes from the application configuration. The constructor
-        /// builds its own switch to get the level for the logger.
+        /// gives it to the logger.
         /// </summary>
         private TraceSwitch _ts = new TraceSwitch("logLevelSwitch", "Application log level");
 
@@ -37,9 +37,8 @@ namespace DBProjectUtil
         // Constructor
         public Program()
         {
-            TraceSwitch ts = new TraceSwitch("logLevelSwitch", "Application log level");
             // ERROR, INFO, WARN, VERBOSE
-            _logger = new LogUtil.Logger("DBTool", ts.Level, "");
+            _logger = new LogUtil.Logger("DBTool", _ts.Level, "");
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ namespace DBProjectUtil
             InitializeComponent();
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void DBTool_Load(object sender, EventArgs e)
         {
             _logger = new Logger("DBTool", _ts.Level, "");
 
@@ -1387,7 +1387,7 @@ namespace DBProjectUtil
             this.MinimumSize = new System.Drawing.Size(782, 502);
             this.Name = "DBTool";
             this.Text = "Generate SQL Deploy File";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.DBTool_Load);
             this.Resize += new System.EventHandler(this.DBTool_Resize);
             this.groupBoxAuthentication.ResumeLayout(false);
             this.groupBoxAuthentication.PerformLayout();

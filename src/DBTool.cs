@@ -638,7 +638,7 @@ namespace DBProjectUtil
             catch (Exception ex)
             {
                 // msg may already contain text if the failure came after it was set.
-                msg += Environment.NewLine + ex.Message.ToString();
+                msg += Environment.NewLine + ex.Message;
 
                 toolStripProgressBar1.Value = 100;
                 toolStripProgressBar1.BackColor = System.Drawing.Color.Red;
